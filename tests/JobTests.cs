@@ -8,6 +8,7 @@ public class JobTests
 {
     static JesterAI Loaded()
     {
+        new Harmony("tests").UnpatchAll();
         new GameObject("BepInEx manager").AddComponent<Plugin>();
         return new GameObject("Jester").AddComponent<JesterAI>();
     }
@@ -25,7 +26,6 @@ public class JobTests
     [Fact]
     public void OnlyAGoodSongPatches()
     {
-        new Harmony("tests").UnpatchAll();
         string song = AppContext.BaseDirectory + "jester-song.ogg";
         File.Move(song, song + ".good");
         JesterAI missing = Frame(Loaded(), 1);
